@@ -376,7 +376,9 @@ public class EnemyStateMachine : MonoBehaviour
         // Removes this action from the front of the queue only after it has fully resolved; until
         // then DoDamage and successfulHit read PerformList[0].
         BSM.PerformList.RemoveAt(0);
-        BSM.battleState = BattleStateMachine.PerformAction.WAIT;
+        // Once the battle has ended, it stays WIN or LOSE.
+        if (BSM.battleState != BattleStateMachine.PerformAction.WIN && BSM.battleState != BattleStateMachine.PerformAction.LOSE)
+            BSM.battleState = BattleStateMachine.PerformAction.WAIT;
 
         actionStarted = false;
 

@@ -285,6 +285,9 @@ public class HeroStateMachine : MonoBehaviour {
 		if (hero.currentHP <= 0) {
 			hero.currentHP = 0;
 			currentState = TurnState.DEAD;
+			// Dropped from the order at once, as a dying enemy is, so that a row swap that starts
+			// first does not disable it before its death is handled.
+			BSM.cleanIniativeOrder ();
 		} else if (hero.currentHP <= 1) {
 			hero.currentHP = 1;
 		} else if (hero.currentHP > hero.baseHP) {
