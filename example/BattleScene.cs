@@ -26,7 +26,8 @@ public static class BattleScene {
 		Enemy<SlimeStateMachine>(1, 4, null);
 		Enemy<WarriorEnemyStateMachine>(1, 6, Attack("Rage", 1, BaseAttack.Targets.Single, false, false, true));
 
-		// Made after the fighters, so that each frame it updates after them.
+		// Made after the fighters, so that each frame it updates after them: a fighter's death is
+		// handled before the manager checks for the end or starts the next turn.
 		BattleStateMachine BSM = new GameObject("BattleManager").AddComponent<BattleStateMachine>();
 		BSM.BattleText = Child(canvas, "Battle Text").AddComponent<TText>();
 		BSM.AttackPanel = Child(canvas, "Attack Panel");
