@@ -174,7 +174,7 @@ public class BattleStateMachine : MonoBehaviour {
 		}
 		enemyBtns.Clear();
 		foreach (GameObject enemy in EnemiesInBattle) {
-			enemyBtns.Add(CreateButton(enemy.GetComponent<EnemyStateMachine>().enemy.theName, selectSpacer, () => ChooseTarget(enemy)));
+			enemyBtns.Add(CreateButton(enemy.GetComponent<EnemyStateMachine>().enemy.theName, selectSpacer, () => HeroInputDone(enemy)));
 		}
 	}
 
@@ -189,10 +189,7 @@ public class BattleStateMachine : MonoBehaviour {
 		}
 	}
 
-	void ChooseTarget(GameObject enemy) {
-		HeroInputDone(enemy);
-	}
-
+	// A click on an enemy, or on a heal, finishes the hero's choice.
 	void HeroInputDone(GameObject target) {
 		HandleTurn HeroChoice = new HandleTurn();
 		HeroChoice.Attacker = HerosToManage[0].GetComponent<HeroStateMachine>().hero.theName;
