@@ -7,7 +7,26 @@ using UnityEngine.UI;
 /// (back), enemies at x = 3 (front) and 1 (back), on the lanes z = 4 and 6.
 /// </summary>
 public static class BattleScene {
-	public static BattleStateMachine Build<TText>() where TText : Text, new() {
+	// The thirteen enemy kinds that a drawn battle chooses from; the knight and the warrior keep
+	// their effect attack.
+	static readonly System.Action<float, float>[] EnemyKinds = {
+		(x, z) => Enemy<ArcherEnemyStateMachine>(x, z, null),
+		(x, z) => Enemy<ChickStateMachine>(x, z, null),
+		(x, z) => Enemy<ChickletStateMachine>(x, z, null),
+		(x, z) => Enemy<CloudStateMachine>(x, z, null),
+		(x, z) => Enemy<DeathChickStateMachine>(x, z, null),
+		(x, z) => Enemy<DragonStateMachine>(x, z, null),
+		(x, z) => Enemy<FoxStateMachine>(x, z, null),
+		(x, z) => Enemy<KnightEnemyStateMachine>(x, z, Attack("Defend", 1, BaseAttack.Targets.Single, false, false, true)),
+		(x, z) => Enemy<MageEnemyStateMachine>(x, z, null),
+		(x, z) => Enemy<SlimeStateMachine>(x, z, null),
+		(x, z) => Enemy<SlimeCatStateMachine>(x, z, null),
+		(x, z) => Enemy<SlimeDogStateMachine>(x, z, null),
+		(x, z) => Enemy<WarriorEnemyStateMachine>(x, z, Attack("Rage", 1, BaseAttack.Targets.Single, false, false, true))
+	};
+
+	// With drawEnemies, each enemy spot gets a kind drawn at random; else the fixed line-up below.
+	public static BattleStateMachine Build<TText>(bool drawEnemies = false) where TText : Text, new() {
 		GameObject canvas = new GameObject("Battle Canvas");
 		Child(Child(canvas, "Hero Panel"), "HeroPanalSpacer");
 
@@ -21,10 +40,18 @@ public static class BattleScene {
 		Hero<KnightStateMachine>(6, 6, heroPanel, Attack("Defend", 1, BaseAttack.Targets.Single, false, false, true));
 		Hero<ArcherStateMachine>(8, 4, heroPanel, null);
 		Hero<MageStateMachine>(8, 6, heroPanel, null);
-		Enemy<SlimeStateMachine>(3, 4, null);
-		Enemy<KnightEnemyStateMachine>(3, 6, Attack("Defend", 1, BaseAttack.Targets.Single, false, false, true));
-		Enemy<SlimeStateMachine>(1, 4, null);
-		Enemy<WarriorEnemyStateMachine>(1, 6, Attack("Rage", 1, BaseAttack.Targets.Single, false, false, true));
+		if (drawEnemies) {
+			foreach (float x in new float[] { 3, 1 }) {
+				foreach (float z in new float[] { 4, 6 }) {
+					EnemyKinds[Random.Range(0, EnemyKinds.Length)](x, z);
+				}
+			}
+		} else {
+			Enemy<SlimeStateMachine>(3, 4, null);
+			Enemy<KnightEnemyStateMachine>(3, 6, Attack("Defend", 1, BaseAttack.Targets.Single, false, false, true));
+			Enemy<SlimeStateMachine>(1, 4, null);
+			Enemy<WarriorEnemyStateMachine>(1, 6, Attack("Rage", 1, BaseAttack.Targets.Single, false, false, true));
+		}
 
 		// Made after the fighters, so that each frame it updates after them: a fighter's death is
 		// handled before the manager checks for the end or starts the next turn.

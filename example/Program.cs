@@ -2,10 +2,11 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Plays the engine's part: builds the battle scene, runs its frames until WIN or LOSE, prints
-// each battle message, and clicks the button whose number the player types. A frame lasts 1/64 s:
-// walks then land exactly on their spots, which the fighters' row checks (x == 6) compare.
-BattleStateMachine BSM = BattleScene.Build<PrintedText>();
+// Plays the engine's part: builds the battle scene with enemies drawn at random, runs its frames
+// until WIN or LOSE, prints each battle message, and clicks the button whose number the player
+// types. A frame lasts 1/64 s: walks then land exactly on their spots, which the fighters' row
+// checks (x == 6) compare.
+BattleStateMachine BSM = BattleScene.Build<PrintedText>(true);
 while (BSM.battleState != BattleStateMachine.PerformAction.WIN && BSM.battleState != BattleStateMachine.PerformAction.LOSE) {
 	Engine.Frame(1f / 64);
 	Transform spacer = BSM.EnemySelectPanel.activeSelf ? BSM.selectSpacer : BSM.AttackPanel.activeSelf ? BSM.actionSpacer : null;
