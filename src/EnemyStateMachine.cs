@@ -197,13 +197,19 @@ public class EnemyStateMachine : MonoBehaviour
             }
         }
 
-        // Throws if every attack was filtered out, because PossibleAttacks is empty and index 0
-        // does not exist.
+        // Melee and row attacks may only target the hero front row, so with that row empty they
+        // are left out.
+        if (HeroesInRow.Count == 0) {
+            PossibleAttacks.RemoveAll(att => att.melee || att.targets == BaseAttack.Targets.Row);
+        }
+        // With no attack left, the enemy lets its turn pass.
+        if (PossibleAttacks.Count == 0) {
+            BSM.ReadyforNextCombantant = true;
+            return;
+        }
         int num = Random.Range(0, PossibleAttacks.Count);
         myAttack.chossenAttack = PossibleAttacks[num];
         if (myAttack.chossenAttack.melee || myAttack.chossenAttack.targets == BaseAttack.Targets.Row) {
-            // Melee and row attacks may only target the hero front row; if that row is empty, this
-            // index is out of range.
             myAttack.AttackersTarget = HeroesInRow[Random.Range(0, HeroesInRow.Count)];
         } else {
             myAttack.AttackersTarget = BSM.HeroesInBattle[Random.Range(0, BSM.HeroesInBattle.Count)];

@@ -538,8 +538,16 @@ public class HeroStateMachine : MonoBehaviour {
 			}	
 		}
 
-		// randomAttack must not be empty; the integer range leaves out the count, so the index is
-		// always valid.
+		// Melee and row attacks need an enemy in the front row.
+		if (randomTargets.Count == 0) {
+			randomAttack.RemoveAll (ba => ba.melee || ba.targets == BaseAttack.Targets.Row);
+		}
+		// With no attack left, the hero lets its turn pass.
+		if (randomAttack.Count == 0) {
+			BSM.ReadyforNextCombantant = true;
+			return;
+		}
+		// The integer range leaves out the count, so the index is always valid.
 		int num = Random.Range (0, randomAttack.Count);
 
 		myAttack.chossenAttack = randomAttack [num];

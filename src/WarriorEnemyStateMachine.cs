@@ -104,8 +104,18 @@ public class WarriorEnemyStateMachine : EnemyStateMachine
                 
         }
 
-        // Throws if nothing passed the filters, for example when there is no melee option off the
-        // back column.
+        // Melee and row attacks need a hero in the front row.
+        if (HeroesInRow.Count == 0)
+        {
+            PossibleAttacks.RemoveAll(att => att.melee || att.targets == BaseAttack.Targets.Row);
+        }
+        // With nothing left, for example no melee option off the back column, the turn passes.
+        if (PossibleAttacks.Count == 0)
+        {
+            BSM.ReadyforNextCombantant = true;
+            this.currentState = TurnState.WAITING;
+            return;
+        }
         int num = Random.Range(0, PossibleAttacks.Count);
         myAttack.chossenAttack = PossibleAttacks[num];
         if (myAttack.chossenAttack.melee || myAttack.chossenAttack.targets == BaseAttack.Targets.Row)

@@ -55,7 +55,7 @@ public class WarriorStateMachine : HeroStateMachine {
 		currentState = TurnState.WAITING;
 
 		// shows the selector of the hero being managed
-		this.BSM.HerosToManage [0].transform.FindChild ("Selector").gameObject.SetActive (true);
+		this.transform.FindChild ("Selector").gameObject.SetActive (true);
 
 		{
 		
@@ -107,6 +107,18 @@ public class WarriorStateMachine : HeroStateMachine {
 			}
 		}
 
+		// Melee and row attacks need an enemy in the front row.
+		if (randomTargets.Count == 0) {
+			randomAttack.RemoveAll (ba => ba.melee || ba.targets == BaseAttack.Targets.Row);
+		}
+		// With nothing left, the warrior lets its turn pass.
+		if (randomAttack.Count == 0) {
+			this.transform.FindChild ("Selector").gameObject.SetActive (false);
+			BSM.HerosToManage.Remove (this.gameObject);
+			BSM.ReadyforNextCombantant = true;
+			return;
+		}
+
 		//chooses a random attack out of the allowed attacks
 		int num = Random.Range (0, randomAttack.Count);
 
@@ -125,8 +137,8 @@ public class WarriorStateMachine : HeroStateMachine {
 		BSM.clearAttackPanel ();
 
 		// deletes the characters own selection, they are now working on this step
-		this.BSM.HerosToManage [0].transform.FindChild ("Selector").gameObject.SetActive (false);
-		BSM.HerosToManage.RemoveAt (0);
+		this.transform.FindChild ("Selector").gameObject.SetActive (false);
+		BSM.HerosToManage.Remove (this.gameObject);
 	}
 	}
 	#endregion

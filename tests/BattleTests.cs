@@ -183,6 +183,32 @@ public class BattleTests {
 	}
 
 	[Fact]
+	public void AnEnemyWithNoAttackThatItMayUseLetsItsTurnPass() {
+		EnemyStateMachine warrior = Enemy("Enemy_Warrior"), knight = Enemy("Enemy_Knight");
+		BaseAttack fireWave = warrior.enemy.MagicAttacks.Single(a => a.attackName == "Fire Wave");
+		// In the back column, Enemy_Warrior has melee attacks alone.
+		warrior.enemy.AttackOptions.RemoveAll(a => !a.melee);
+		warrior.enemy.MagicAttacks.Clear();
+		knight.enemy.AttackOptions.RemoveAll(a => !a.melee);
+		knight.enemy.MagicAttacks.RemoveAll(a => a.targets != BaseAttack.Targets.Row);
+		Click(BSM.actionSpacer, "Cure");
+		Play(() => asked.Contains("Knight"));
+		// With no hero in the front row, Enemy_Knight's melee and row attacks have no target.
+		GameObject.Find("Warrior").transform.position = new Vector3(8, 0, 2);
+		GameObject.Find("Knight").transform.position = new Vector3(8, 0, 8);
+		Play(() => asked.Contains("Warrior"));
+		Assert.Equal(new[] { "Knight", "Mage", "Warrior" }, asked);
+		Assert.StartsWith("Mage Healed", Message);
+		// Nor has a raging Enemy_Warrior's row attack.
+		((WarriorEnemyStateMachine)warrior).raging = true;
+		warrior.enemy.MagicAttacks.Add(fireWave);
+		asked.Clear();
+		Play(() => asked.Contains("Knight"));
+		Assert.Equal(new[] { "Archer", "Knight" }, asked);
+		Assert.StartsWith("Archer Healed", Message);
+	}
+
+	[Fact]
 	public void TheLastEnemysDeathWinsAndEndsTheBattle() {
 		foreach (GameObject enemy in BSM.EnemiesInBattle) {
 			enemy.GetComponent<EnemyStateMachine>().enemy.currentHP = 1;
@@ -252,6 +278,26 @@ public class BattleTests {
 		Play(() => Regex.IsMatch(Message, "^Fighter (attacked|missed) .* with Slash"));
 		Assert.DoesNotContain("Warrior", asked);
 		Assert.False(warrior.selector.activeSelf);
+		// With no enemy in the front row, its melee attack has no target and its turn passes.
+		GameObject.Find("Slime").transform.position = new Vector3(1, 0, 2);
+		GameObject.Find("Enemy_Knight").transform.position = new Vector3(1, 0, 8);
+		asked.Clear();
+		Play(() => asked.Contains("Archer"));
+		asked.Clear();
+		Play(() => asked.Contains("Archer"));
+		Assert.Equal(new[] { "Knight", "Mage", "Archer" }, asked);
+		Assert.DoesNotContain(BSM.PerformList, t => t.AttackerGameObject == warrior.gameObject);
+	}
+
+	[Fact]
+	public void ARagingWarriorLeavesTheHeroThatWaitsForThePlayerAlone() {
+		WarriorStateMachine warrior = (WarriorStateMachine)Hero("Warrior");
+		warrior.raging = true;
+		warrior.ChooseAction();
+		Assert.Same(warrior.gameObject, BSM.PerformList.Single().AttackerGameObject);
+		Assert.Equal(new[] { "Archer" }, BSM.HerosToManage.Select(h => h.name));
+		Assert.True(GameObject.Find("Archer").transform.FindChild("Selector").gameObject.activeSelf);
+		Assert.False(warrior.selector.activeSelf);
 	}
 
 	[Fact]
@@ -264,5 +310,10 @@ public class BattleTests {
 		Play(() => BSM.PerformList.Count == 0, false);
 		Assert.StartsWith("Archer ", Message);
 		Assert.Contains(turn.chossenAttack.attackName, Message);
+		// In the back row, with melee attacks alone, it has nothing to choose.
+		archer.hero.AttackOptions.RemoveAll(a => !a.melee);
+		archer.hero.MagicAttacks.Clear();
+		archer.ChooseAction();
+		Assert.Empty(BSM.PerformList);
 	}
 }
