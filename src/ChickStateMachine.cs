@@ -19,27 +19,27 @@ public class ChickStateMachine : EnemyStateMachine {
 	/// renamed so that the next search finds the name taken.
 	/// </summary>
 	public override void ResetEnemy(){
-		string name1 = "Chick";
-		string name2 = name1;
+		string BaseName = "Chick";
+		string gameObjectName = BaseName;
 		int i = 2;
-		while (GameObject.Find (name2) != null) {
-			name2 = name1 + "_" + i;
+		while (GameObject.Find (gameObjectName) != null) {
+			gameObjectName = BaseName + "_" + i;
 			i++;
 		}
-		enemy.theName = name2;
-		this.gameObject.name = name2;
+		enemy.theName = gameObjectName;
+		this.gameObject.name = gameObjectName;
 		enemy.baseAtk = 1f;
 		enemy.baseDef = 2f;
 		enemy.magic = 1f;
 		enemy.agility = 2f;
 
-		EnemyStateMachine SBSM = this.GetComponent<EnemyStateMachine>();
-		Vector3 POSCLONE = transform.position;
-		POSCLONE.x = SBSM.transform.position.x;
+		EnemyStateMachine ESM = this.GetComponent<EnemyStateMachine>();
+		Vector3 newPosition = transform.position;
+		newPosition.x = ESM.transform.position.x;
 		// Only the height is forced to 0.5; x and z stay as placed.
-		POSCLONE.y = 0.5f;
-		POSCLONE.z = SBSM.transform.position.z;
-		transform.position = POSCLONE;
+		newPosition.y = 0.5f;
+		newPosition.z = ESM.transform.position.z;
+		transform.position = newPosition;
 		// Stats are set before base.ResetEnemy runs.
 		base.ResetEnemy ();
 	}

@@ -38,21 +38,18 @@ public class FoxStateMachine : EnemyStateMachine
     enemy.agility = 2f;
 
     // REPOSITION ACCORDING TO THEIR GAME OBJECT THEY "LANDED" ON
-    var EnemyPosition = GetComponent<EnemyStateMachine>();
-    var defaultEnemyPos = EnemyPosition.transform.position;
+    var ESM = GetComponent<EnemyStateMachine>();
 
-    var newEnemyPos = EnemyPosition.transform.position;
+    Vector3 newPosition = transform.position;
 
-    Vector3 random_position = base.transform.position;
-
-    random_position.x = EnemyPosition.transform.position.x;
+    newPosition.x = ESM.transform.position.x;
 
     // Standing height is 0.5, and x and z stay as they were.
-    random_position.y = 0.5f;
+    newPosition.y = 0.5f;
 
-    random_position.z = EnemyPosition.transform.position.z;
+    newPosition.z = ESM.transform.position.z;
 
-    base.transform.position = random_position;
+    transform.position = newPosition;
 
     base.ResetEnemy();
 

@@ -43,21 +43,18 @@ public class SlimeStateMachine : EnemyStateMachine
     enemy.agility = 1;
 
     // REPOSITION ACCORDING TO THEIR GAME OBJECT THEY "LANDED" ON
-    var EnemyPosition = GetComponent<EnemyStateMachine>();
-    var defaultEnemyPos = EnemyPosition.transform.position;
+    var ESM = GetComponent<EnemyStateMachine>();
 
-    var newEnemyPos = EnemyPosition.transform.position;
+    Vector3 newPosition = transform.position;
 
-    Vector3 random_position = base.transform.position;
-
-    random_position.x = EnemyPosition.transform.position.x;
+    newPosition.x = ESM.transform.position.x;
 
     // Standing height is fixed at 0.5, and x and z are kept.
-    random_position.y = 0.5f;
+    newPosition.y = 0.5f;
 
-    random_position.z = EnemyPosition.transform.position.z;
+    newPosition.z = ESM.transform.position.z;
 
-    base.transform.position = random_position;
+    transform.position = newPosition;
 
     // Called after the name, stats and position are set.
     base.ResetEnemy();
