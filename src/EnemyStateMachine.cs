@@ -151,7 +151,7 @@ public class EnemyStateMachine : MonoBehaviour
         }
     }
 
-    protected void UpgradeProgessBarr() {
+    protected void UpdateProgressBar() {
     }
 
     /// <summary>
@@ -272,14 +272,14 @@ public class EnemyStateMachine : MonoBehaviour
     /// (3, y, 8) and then (1, y, 8).
     /// </summary>
     protected IEnumerator MoveToBack() {
-        float row = 0;
+        float sideStep = 0;
         if (startposition.z == 6) {
-            row = 2;
+            sideStep = 2;
         } else {
-            row = -2;
+            sideStep = -2;
         }
-        Vector3 BackSide = new Vector3(startposition.x - 2, startposition.y, startposition.z + row);
-        Vector3 FrontSide = new Vector3(startposition.x, startposition.y, startposition.z + row);
+        Vector3 BackSide = new Vector3(startposition.x - 2, startposition.y, startposition.z + sideStep);
+        Vector3 FrontSide = new Vector3(startposition.x, startposition.y, startposition.z + sideStep);
         animationMoveToSide();
         while (MoveTowardTarget(FrontSide)) {
             yield return null;
@@ -334,7 +334,7 @@ public class EnemyStateMachine : MonoBehaviour
         if (BSM.PerformList[0].chossenAttack.melee) {
             // Melee attackers stop 1.5 units short of the target on x; row attacks instead stop at
             // the fixed point (4.5, 4.5).
-            Vector3 targetPosition = new Vector3(TargettoAttack.transform.position.x - 1.5f, startposition.y, TargettoAttack.transform.position.z);
+            Vector3 targetPosition;
             if (BSM.PerformList[0].chossenAttack.targets == BaseAttack.Targets.Row) {
                 targetPosition = new Vector3(4.5f, startposition.y, 4.5f);
             } else {

@@ -120,7 +120,7 @@ public class HeroStateMachine : MonoBehaviour {
 		
 	}
 
-	protected void UpgradeProgessBarr(){
+	protected void UpdateProgressBar(){
 		// Share of HP left, from 0 to 1: 75 of 100 HP scales the bar to 0.75 wide.
 		var calc = hero.currentHP / hero.baseHP;
 		ProgressBar.transform.localScale = new Vector3 (Mathf.Clamp (calc, 0, 1), ProgressBar.transform.localScale.y, ProgressBar.transform.localScale.z);	} 
@@ -161,18 +161,18 @@ public class HeroStateMachine : MonoBehaviour {
 
 	protected IEnumerator MoveToBack()
 	{
-		float c = 0f;
+		float sideStep = 0f;
 		// The side step goes +2 on z at z = 6 and -2 otherwise, so the path moves off the row
 		// line.
 		if (startposition.z == 6) {
-			c = 2.0f;
+			sideStep = 2.0f;
 		} else {
-			c = -2.0f;
+			sideStep = -2.0f;
 		}
 
 		// The back row sits two units further in x: a front x of 6 gives a back x of 8.
-		Vector3 BackSide = new Vector3 (startposition.x+2f, startposition.y, startposition.z+c);
-		Vector3 FrontSide = new Vector3 (startposition.x, startposition.y, startposition.z+c);
+		Vector3 BackSide = new Vector3 (startposition.x+2f, startposition.y, startposition.z+sideStep);
+		Vector3 FrontSide = new Vector3 (startposition.x, startposition.y, startposition.z+sideStep);
 		animationMoveToSide ();
 		while (MoveTowardTarget (FrontSide)) {	yield return null;	}
 		yield return new WaitForSeconds (0.5f);
@@ -343,8 +343,7 @@ public class HeroStateMachine : MonoBehaviour {
 		}
 		float calc_damage2 = calc_damage + power;
 		// Cuts the sum to whole points: 3 + 2.7 gives 5.
-		int isHit = (int)calc_damage2;
-		calc_damage2 = isHit;
+		calc_damage2 = (int)calc_damage2;
 			// checking if its a ranged attack or melee attack, then deals the damage
 
 		if (BSM.PerformList [0].chossenAttack.heal ) {
@@ -472,7 +471,7 @@ public class HeroStateMachine : MonoBehaviour {
 	}
 
 	protected void CreateHeroPanel(){
-		HeroPanel = Instantiate(HeroPanel) as GameObject;
+		HeroPanel = Instantiate(HeroPanel);
 		stats = HeroPanel.GetComponent<HeroPanelStats>();
 		stats.HeroName.text = hero.theName;
 		ProgressBar = stats.Progressbar;
@@ -482,7 +481,7 @@ public class HeroStateMachine : MonoBehaviour {
 		
 	protected void UpdateHeroPanel(){
 		stats.HeroHP.text = "HP: " + (int)hero.currentHP + " / " + hero.baseHP;
-		UpgradeProgessBarr ();
+		UpdateProgressBar ();
 	}
 
 	// creates a random attack
