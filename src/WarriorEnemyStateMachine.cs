@@ -26,8 +26,8 @@ public class WarriorEnemyStateMachine : EnemyStateMachine
     {
         raging = true;
         enemy.currentAtk += enemy.baseAtk;
-        // Integer-style halving when currentDef is an int; calling Rage again adds attack again
-        // and halves defence again, because raging is never cleared.
+        // Calling Rage again adds attack again and halves defence again, because raging is never
+        // cleared.
         enemy.currentDef = enemy.currentDef / 2;
     }
 
@@ -55,18 +55,18 @@ public class WarriorEnemyStateMachine : EnemyStateMachine
         
 
         // In rage, melee is required off the back column and forbidden on it: att.melee must equal
-        // back.
-        bool back = false;
+        // inFrontRow.
+        bool inFrontRow = false;
 
         if (BSM.IniativeOrder[0].Chraracter.transform.position.x != 1)
         {
-            back = true;
+            inFrontRow = true;
         }
         foreach (BaseAttack att in enemy.AttackOptions)
         {
             // Effect attacks are excluded so a raging warrior cannot trigger Rage again.
             if (!att.effect) {
-                if (att.melee == back)
+                if (att.melee == inFrontRow)
                 {
                     if (HeroesInRow.Count == 1)
                     {
@@ -86,7 +86,7 @@ public class WarriorEnemyStateMachine : EnemyStateMachine
         foreach (BaseAttack att in enemy.MagicAttacks)
         {
             if (!att.effect) {
-                if (att.melee == back)
+                if (att.melee == inFrontRow)
                 {
                     if (HeroesInRow.Count == 1)
                     {

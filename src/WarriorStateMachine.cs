@@ -75,17 +75,17 @@ public class WarriorStateMachine : HeroStateMachine {
 
 		// get all attacks in the first or the second row, see if its possible to do as special case
 		List<BaseAttack> randomAttack = new List<BaseAttack>();
-		bool rightnow = false;
+		bool inFrontRow = false;
 
 		// in the front row only melee attacks are allowed, in the back row only the others
 		if (BSM.IniativeOrder [0].Chraracter.transform.position.x != 8f) {
-			rightnow = true;
+			inFrontRow = true;
 		}
 
 		// makes a list of attacks on differing circumstances
 		foreach (BaseAttack ba in hero.AttackOptions) {
 			// Effect attacks are never picked here.
-			if ((ba.effect == false) && (ba.melee == rightnow)) {
+			if ((ba.effect == false) && (ba.melee == inFrontRow)) {
 				if (randomTargets.Count == 1) {
 					if (ba.targets != BaseAttack.Targets.Row) {
 						randomAttack.Add (ba);
@@ -96,7 +96,7 @@ public class WarriorStateMachine : HeroStateMachine {
 			}
 		}
 		foreach (BaseAttack ba in hero.MagicAttacks ) {
-			if ((ba.effect == false) && (ba.melee == rightnow)) {
+			if ((ba.effect == false) && (ba.melee == inFrontRow)) {
 				if (randomTargets.Count == 1) {
 					if (ba.targets != BaseAttack.Targets.Row) {
 						randomAttack.Add (ba);
